@@ -57,6 +57,8 @@ namespace UnityEngine
             Time.timeScale = 1;
             Input.touches = new Touch[0];
             Input.acceleration = Vector3.zero;
+            AudioListener.volume = 1;
+            QualitySettings.currentLevel = QualityLevel.Good;
             Application.loadedLevelName = "";
             Application.isLoadingLevel = false;
             labels.Clear();
