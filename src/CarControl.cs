@@ -120,6 +120,12 @@ public class CarControl : MonoBehaviour
 				roundMoney += 50;
 		}
 		
+		if(col.gameObject == mainSceneObject.GetComponent<mainSceneScript>().start)
+			isStart = true;
+		
+		if(col.gameObject == mainSceneObject.GetComponent<mainSceneScript>().finish)
+			isFinish = true;
+		
 		if(col.tag == "gasTrigger")
 		{
 			mainSceneObject.GetComponent<mainSceneScript>().isEnterGasStation = true;

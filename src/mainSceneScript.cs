@@ -533,7 +533,7 @@ public class mainSceneScript : MonoBehaviour {
 				if (GUI.Button(new Rect(430,130, 40, 40), "",buttonOutGasWatchAds)) {
 					AdmobAd.Instance().ShowInterstitialAd();
 					currentVhicle.GetComponent<CarControl>().fuelCount = 5.0f;
-					outOfGasTexture.gameObject.SetActive(true);
+					outOfGasTexture.gameObject.SetActive(false);
 			}
 		}
 		if (isWin) {
@@ -558,10 +558,11 @@ public class mainSceneScript : MonoBehaviour {
 			
 			if (GUI.Button(new Rect(140 * 2, 180, 70, 25), "",looseMenu)) {
 				// Points are added to the total for the current locationIndex, so each results
-				// button press adds the score again.
+				// button press adds the score again. Past 1000 the key "track" + locationIndex
+				// opens the track chooser's slot that loads the next location.
 				PlayerPrefs.SetInt("track" + (PlayerPrefs.GetInt("locationIndex").ToString()) + "points" , (PlayerPrefs.GetInt("track" + (PlayerPrefs.GetInt("locationIndex").ToString())  + "points")) + playerScore);
-				if (PlayerPrefs.GetInt("track" + Application.loadedLevelName + "points") > 1000) {
-					PlayerPrefs.SetInt ("track" +(PlayerPrefs.GetInt("locationIndex")+1).ToString(), 1);
+				if (PlayerPrefs.GetInt("track" + (PlayerPrefs.GetInt("locationIndex").ToString()) + "points") > 1000) {
+					PlayerPrefs.SetInt ("track" +(PlayerPrefs.GetInt("locationIndex")).ToString(), 1);
 				}
 				AdmobAd.Instance().ShowInterstitialAd();
 				Application.LoadLevel("mainMenu");
@@ -569,8 +570,8 @@ public class mainSceneScript : MonoBehaviour {
 			
 			if (GUI.Button(new Rect(140, 180, 70, 25), "",looseRestart)) {	
 				PlayerPrefs.SetInt("track" + (PlayerPrefs.GetInt("locationIndex").ToString()) + "points" , (PlayerPrefs.GetInt("track" + (PlayerPrefs.GetInt("locationIndex").ToString())  + "points")) + playerScore);
-				if (PlayerPrefs.GetInt("track" + Application.loadedLevelName + "points") > 1000) {
-					PlayerPrefs.SetInt ("track" +(PlayerPrefs.GetInt("locationIndex")+1).ToString(), 1);
+				if (PlayerPrefs.GetInt("track" + (PlayerPrefs.GetInt("locationIndex").ToString()) + "points") > 1000) {
+					PlayerPrefs.SetInt ("track" +(PlayerPrefs.GetInt("locationIndex")).ToString(), 1);
 				}
 				AdmobAd.Instance().ShowInterstitialAd();
 				Application.LoadLevel("loading");
