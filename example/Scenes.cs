@@ -123,8 +123,8 @@ public static class Scenes
 
     /// <summary>
     /// The race, for the saved locationIndex: the main script, a spawn point, two road-section
-    /// prefabs, a car prefab for each garage car, the HUD, a camera, a gas station and the start
-    /// and finish triggers. Prefabs lie under an inactive parent, so they never wake.
+    /// prefabs, a car prefab for each garage car, the HUD, a camera, a gas station, the start
+    /// and finish triggers, a bot car, the dashboard and the music. Prefabs lie under an inactive parent, so they never wake.
     /// </summary>
     static void Race()
     {
@@ -164,6 +164,41 @@ public static class Scenes
         main.distanceText = Text("distanceText");
         main.roundScore = Text("roundScore");
         main.roundMoneyText = Text("roundMoneyText");
+        Bot();
+        var dashBoard = Add<dashBoardScript>("dashBoard");
+        dashBoard.speedNeedle = Obj("speedNeedle", dashBoard.gameObject);
+        dashBoard.rpmNeedle = Obj("rpmNeedle", dashBoard.gameObject);
+        dashBoard.rpmFactor = 0.02f;
+        var music = Obj("music");
+        music.AddComponent<AudioSource>();
+        music.AddComponent<musicScript>().musicClips = new[] { 2f, 3f, 4f }.Select(length => new AudioClip { length = length }).ToArray();
+    }
+
+    /// <summary>A bot car beside the start, on a loop of four waypoints that are also checkpoints.</summary>
+    static void Bot()
+    {
+        GameObject bot = Obj("botCar");
+        bot.tag = "botCar";
+        bot.transform.position = new Vector3(-3, 0, -40);
+        bot.AddComponent<Rigidbody>();
+        bot.AddComponent<BoxCollider>().size = new Vector3(2, 1.5f, 4);
+        bot.AddComponent<AudioSource>();
+        var ai = bot.AddComponent<carBotScript>();
+        ai.COM = Obj("COM", bot).transform;
+        ai.COM.position = bot.transform.position + new Vector3(0, -0.5f, 0);
+        ai.PoV = Obj("PoV", bot).transform;
+        ai.wColAll = Many(4, () => Add<WheelCollider>("wheel", bot));
+        ai.wColSteer = ai.wColAll.Take(2).ToArray();
+        ai.wColDrive = ai.wColAll.Skip(2).ToArray();
+        ai.gearRatio = new[] { 4f, 3f, 2f, 1.5f, 1.2f };
+        var corners = new[] { new Vector3(-3, 0, 60), new Vector3(-3, 0, 160), new Vector3(-13, 0, 160), new Vector3(-13, 0, 60) };
+        ai.target = corners.Select((corner, i) => Trigger("waypoint" + i, "checkpoint", corner)).ToArray();
+        for (int i = 0; i < corners.Length; i++)
+        {
+            var waypoint = ai.target[i].AddComponent<wayPointScript>();
+            waypoint.speed = 100;
+            waypoint.nextTargets = new[] { ai.target[(i + 1) % corners.Length] };
+        }
     }
 
     /// <summary>A road section: its trigger tagged track, and the closed object behind it.</summary>

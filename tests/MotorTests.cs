@@ -5,63 +5,59 @@ using Xunit;
 
 public class MotorTests
 {
-    static GUITexture Button(float x)
+    static mainSceneScript Race()
     {
-        var button = new GameObject("button").AddComponent<GUITexture>();
-        button.pixelInset = new Rect(x, 0, 50, 50);
-        return button;
+        Host.Load("loading");
+        Host.Step();
+        return GameObject.Find("mainSceneScriptPrefab").GetComponent<mainSceneScript>();
     }
 
-    static WheelCollider Wheel() => new GameObject("wheel").AddComponent<WheelCollider>();
-
-    static void Hold(float x)
+    /// <summary>A touch held on the middle of the button.</summary>
+    static void Hold(GUITexture button)
     {
-        Input.touches = new[] { new Touch { position = new Vector2(x + 10, 10), phase = TouchPhase.Stationary } };
-        Engine.Frame();
+        Rect inset = button.pixelInset;
+        Vector3 at = button.transform.position;
+        Input.touches = new[] { new Touch { position = new Vector2(at.x * Screen.width + inset.x + inset.width / 2, at.y * Screen.height + inset.y + inset.height / 2), phase = TouchPhase.Stationary } };
+        Host.Step();
     }
 
     [Fact]
     public void ButtonsAndGyroDriveTheWheelsAndThrottleBurnsFuel()
     {
-        Engine.Reset();
-        var car = new GameObject("car");
-        car.SetActive(false);
-        var control = car.AddComponent<CarControl>();
-        control.nitro = new GameObject[0];
-        car.AddComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
-        var motor = car.AddComponent<MotorControl>();
-        motor.wColDrive = new[] { Wheel(), Wheel() };
-        motor.wColSteer = new[] { Wheel() };
+        Host.Start("mainMenu");
+        var main = Race();
+        var control = main.currentVhicle.GetComponent<CarControl>();
+        var motor = main.currentVhicle.GetComponent<MotorControl>();
+        main.currentVhicle.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
         motor.wColDrive[0].rpm = 100;
-        motor.throttleButton = Button(0);
-        motor.brakeButton = Button(100);
-        motor.handbrakeButton = Button(200);
-        motor.leftButton = Button(300);
-        motor.rightButton = Button(400);
-        car.SetActive(true);
 
-        Hold(0);
+        Hold(main.buttonUp);
         Assert.Equal(250, motor.wColDrive[1].motorTorque);
         Assert.Equal(100 - motor.fuelRate, control.fuelCount, 4);
         Assert.Equal(36, motor.speed, 3);
         Assert.Equal(50, motor.motorRPM);
-        Hold(300);
+        Hold(main.buttonLeft);
         Assert.Equal(-40, motor.wColSteer[0].steerAngle);
         Assert.Equal(0, motor.wColDrive[0].motorTorque);
-        Hold(100);
+        Hold(main.buttonRight);
+        Assert.Equal(40, motor.wColSteer[1].steerAngle);
+        Hold(main.buttonDown);
         Assert.Equal(motor.maxBrake, motor.wColSteer[0].brakeTorque);
+        Hold(main.buttonHandbrake);
+        Assert.Equal(motor.handBrake, motor.wColDrive[0].brakeTorque);
+        Assert.Equal(0, motor.wColSteer[0].brakeTorque);
 
         motor.isButtons = false;
         Input.acceleration = new Vector3(0.5f, 0, 0);
-        Hold(300);
+        Hold(main.buttonLeft);
         Assert.Equal(20, motor.wColSteer[0].steerAngle);
 
         control.fuelCount = 0;
-        Hold(0);
+        Hold(main.buttonUp);
         Assert.Equal(0, motor.wColDrive[0].motorTorque);
         control.fuelCount = 50;
         motor.isGameOver = true;
-        Hold(0);
+        Hold(main.buttonUp);
         Assert.Equal(0, motor.wColDrive[0].motorTorque);
         Assert.Equal(motor.maxBrake, motor.wColDrive[0].brakeTorque);
         Assert.Equal(50, control.fuelCount);
@@ -70,19 +66,17 @@ public class MotorTests
     [Fact]
     public void CameraFollowsBehindItsTargetAndSeesTheSavedDistance()
     {
-        Engine.Reset();
+        Host.Start("mainMenu");
         PlayerPrefs.SetFloat("cameraFar", 300);
-        var target = new GameObject("car").transform;
-        target.position = new Vector3(0, 0, 10);
-        target.rotation = Quaternion.Euler(0, 90, 0);
-        var view = new GameObject("camera");
-        var camera = view.AddComponent<Camera>();
-        view.AddComponent<MotorCamera>().target = target;
-        Engine.Frame();
-        Assert.Equal(300, camera.farClipPlane);
-        Assert.Equal(-6, view.transform.position.x, 3);
-        Assert.Equal(2.5f, view.transform.position.y, 3);
-        Assert.Equal(10, view.transform.position.z, 3);
-        Assert.Equal(target.rotation, view.transform.rotation);
+        var main = Race();
+        Assert.Equal(300, main.camera.GetComponent<Camera>().farClipPlane);
+        Transform car = main.currentVhicle.transform, view = main.camera.transform;
+        car.position = new Vector3(0, 0, 10);
+        car.rotation = Quaternion.Euler(0, 90, 0);
+        Host.Step();
+        Assert.Equal(-6, view.position.x, 3);
+        Assert.Equal(2.5f, view.position.y, 3);
+        Assert.Equal(10, view.position.z, 3);
+        Assert.Equal(car.rotation, view.rotation);
     }
 }
