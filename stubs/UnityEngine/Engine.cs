@@ -145,13 +145,15 @@ namespace UnityEngine
             }
             var rootCopy = (GameObject)map[root];
             rootCopy.transform.rotation = rotation;
+            // The copy stays asleep until its tree is joined and its references point at the copies.
+            rootCopy.activeSelf = false;
             foreach (GameObject source in tree)
                 if (source != root)
                     ((GameObject)map[source]).transform.parent = (Transform)map[source.transform.parent];
             foreach (object clone in map.Values)
                 if (clone is Component component && !(clone is Transform))
                     Remap(component, map);
-            Wake(rootCopy);
+            rootCopy.SetActive(root.activeSelf);
             return original is GameObject ? rootCopy : (Object)map[original];
         }
 

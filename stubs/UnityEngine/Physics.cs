@@ -45,7 +45,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public float distance;
-        public Vector3 point;
         public Collider collider;
     }
 
@@ -80,7 +79,7 @@ namespace UnityEngine
                     if (!inside && near <= far && (!found || distance < hitInfo.distance))
                     {
                         found = true;
-                        hitInfo = new RaycastHit { distance = distance, point = origin + direction * near, collider = box };
+                        hitInfo = new RaycastHit { distance = distance, collider = box };
                     }
                 }
             return found;
