@@ -6,8 +6,7 @@ public class BotTests
     /// <summary>The race's bot, moved to the origin facing +z, its first waypoint at the given point.</summary>
     static carBotScript Bot(Vector3 waypoint, Vector3 velocity)
     {
-        Host.Start("mainMenu");
-        Host.Load("loading");
+        RaceTests.Race();
         var bot = GameObject.Find("botCar").GetComponent<carBotScript>();
         bot.transform.position = Vector3.zero;
         bot.target[0].transform.position = waypoint;
@@ -133,9 +132,7 @@ public class BotTests
     [Fact]
     public void DashboardNeedlesFollowTheSpawnedCar()
     {
-        Host.Start("mainMenu");
-        Host.Load("loading");
-        GameObject car = GameObject.Find("mainSceneScriptPrefab").GetComponent<mainSceneScript>().currentVhicle;
+        GameObject car = RaceTests.Race().currentVhicle;
         var dashBoard = GameObject.Find("dashBoard").GetComponent<dashBoardScript>();
         car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
         foreach (WheelCollider wheel in car.GetComponent<MotorControl>().wColDrive)
@@ -150,9 +147,7 @@ public class BotTests
     [Fact]
     public void MusicPlaysRandomClipsOneAfterAnother()
     {
-        Host.Start("mainMenu");
-        Host.Load("loading");
-        Host.Step();
+        RaceTests.Race();
         var music = GameObject.Find("music").GetComponent<musicScript>();
         AudioSource source = music.GetComponent<AudioSource>();
         Assert.True(source.isPlaying);

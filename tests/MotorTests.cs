@@ -5,13 +5,6 @@ using Xunit;
 
 public class MotorTests
 {
-    static mainSceneScript Race()
-    {
-        Host.Load("loading");
-        Host.Step();
-        return GameObject.Find("mainSceneScriptPrefab").GetComponent<mainSceneScript>();
-    }
-
     /// <summary>A touch held on the middle of the button.</summary>
     static void Hold(GUITexture button)
     {
@@ -24,8 +17,7 @@ public class MotorTests
     [Fact]
     public void ButtonsAndGyroDriveTheWheelsAndThrottleBurnsFuel()
     {
-        Host.Start("mainMenu");
-        var main = Race();
+        var main = RaceTests.Race();
         var control = main.currentVhicle.GetComponent<CarControl>();
         var motor = main.currentVhicle.GetComponent<MotorControl>();
         main.currentVhicle.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
@@ -68,7 +60,9 @@ public class MotorTests
     {
         Host.Start("mainMenu");
         PlayerPrefs.SetFloat("cameraFar", 300);
-        var main = Race();
+        Host.Load("loading");
+        Host.Step();
+        var main = GameObject.Find("mainSceneScriptPrefab").GetComponent<mainSceneScript>();
         Assert.Equal(300, main.camera.GetComponent<Camera>().farClipPlane);
         Transform car = main.currentVhicle.transform, view = main.camera.transform;
         car.position = new Vector3(0, 0, 10);

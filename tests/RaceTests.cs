@@ -5,7 +5,7 @@ using Xunit;
 public class RaceTests
 {
     /// <summary>The race for the saved car and location, after its first frame.</summary>
-    static mainSceneScript Race(int carIndex = 0, int locationIndex = 1)
+    internal static mainSceneScript Race(int carIndex = 0, int locationIndex = 1)
     {
         Host.Start("mainMenu");
         PlayerPrefs.SetInt("carIndex", carIndex);
