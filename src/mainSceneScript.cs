@@ -591,6 +591,7 @@ public class mainSceneScript : MonoBehaviour {
 	}
 	
 	public void getSpeed() {
+		speedText.text = Mathf.Round(currentVhicle.GetComponent<MotorControl>().speed).ToString();
 	}
 	
 	public void PauseMenu() {

@@ -83,6 +83,7 @@ public class RaceTests
         Host.Step();
         Assert.Equal(0.04f, main.gameTime, 4);
         Assert.Equal("000000.2", Engine.labels[3]);
+        Assert.Equal("11", main.speedText.text);
     }
 
     [Fact]
