@@ -136,6 +136,7 @@ public static class Scenes
         var main = Add<mainSceneScript>("mainSceneScriptPrefab");
         wakeLast = Inactive(main.gameObject);
         main.nextTrack = "track" + PlayerPrefs.GetInt("locationIndex");
+        main.timeToWin = 120;
         main.playerResps = new[] { Obj("spawn") };
         main.visibleParts = new GameObject[3];
         main.randomParts = new[] { Section("section1", prefabs), Section("section2", prefabs) };

@@ -221,8 +221,7 @@ public class CarControl : MonoBehaviour
 			smoke.SetActive(false);
 			hitPoints = -1;
 		}
-		
-		if(hitPoints < 20)
+		else if(hitPoints < 20)
 		{
 				smoke.SetActive(true);
 		}

@@ -138,7 +138,7 @@ public class carBotScript : MonoBehaviour {
 			if(col.GetComponent<wayPointScript>().nextTargets.Length>0){
 				
 				//выбираем один из возможных маяков
-				currentWaypointObject=col.GetComponent<wayPointScript>().nextTargets[0];
+				currentWaypointObject=col.GetComponent<wayPointScript>().nextTargets[Random.Range(0, col.GetComponent<wayPointScript>().nextTargets.Length)];
 			}else{
 				
 				//обнуляем цель

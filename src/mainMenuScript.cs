@@ -87,7 +87,7 @@ public class mainMenuScript : MonoBehaviour {
 		//отображение текущего прогресса загрузки
 		if(isLoading){
 			// progress is set whenever isLoading is, so it is not null here.
-			GUILayout.Label("Loading "+progress.progress.ToString()+"%");	
+			GUILayout.Label("Loading "+(progress.progress*100).ToString()+"%");	
 		}
 	}
 	

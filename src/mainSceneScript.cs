@@ -331,7 +331,7 @@ public class mainSceneScript : MonoBehaviour {
 		disableRewardMessages();
 
 		// The run clock starts once speed first passes 10 and then stops when the car is no longer
-		// alive.
+		// alive. Once the car passes the start trigger, startFinish keeps the clock instead.
 		if (!isStart) {
 			if (currentVhicle.GetComponent<MotorControl>().speed > 10) {
 				isStart = true;
@@ -340,7 +340,9 @@ public class mainSceneScript : MonoBehaviour {
 
 		if (isStart) {
 			if (currentVhicle.GetComponent<CarControl>().isAlife) {
-				gameTime += Time.deltaTime;
+				if (!currentVhicle.GetComponent<CarControl>().isStart) {
+					gameTime += Time.deltaTime;
+				}
 				distance = currentVhicle.transform.position.z - startDistance;
 			}
 		}
@@ -426,7 +428,7 @@ public class mainSceneScript : MonoBehaviour {
 
 	void startFinish() {
 
-		if ((currentVhicle.GetComponent<CarControl>().isStart) && (!currentVhicle.GetComponent<CarControl>().isFinish)) {
+		if ((currentVhicle.GetComponent<CarControl>().isStart) && (!currentVhicle.GetComponent<CarControl>().isFinish) && (currentVhicle.GetComponent<CarControl>().isAlife)) {
 			
 			// A startTime of 0 means not started yet, so the first frame with isStart set records
 			// the time.
@@ -440,7 +442,7 @@ public class mainSceneScript : MonoBehaviour {
 
 		
 		if (currentVhicle.GetComponent<CarControl>().isFinish) {
-			if (gameTime >= 0) {
+			if (gameTime <= timeToWin) {
 				isWin = true;
 				PlayerPrefs.SetInt(nextTrack, 1);
 				currentVhicle.GetComponent<MotorControl>().isGameOver = true;
@@ -548,7 +550,8 @@ public class mainSceneScript : MonoBehaviour {
 		if ((!currentVhicle.GetComponent<CarControl>().isAlife) || (isLoose)) {
 
 			// Score is average speed plus 10 points per 500 m: 1000 m in 100 s gives 10 + 20 = 30.
-			int playerScore = Mathf.RoundToInt(distance/gameTime + (distance / 500.0f)*10);
+			// Before the clock has run, the average speed counts as 0.
+			int playerScore = Mathf.RoundToInt((gameTime > 0 ? distance/gameTime : 0) + (distance / 500.0f)*10);
 			
 			GUI.Label(new Rect(140,60,200,20), "Race results:", gameResults);
 			GUI.Label(new Rect(140,80,200,20), "Time: " + string.Format("{0:D2}:{1:D2}:{2:D2}:{3:D3}", t.Hours,	t.Minutes,t.Seconds, t.Milliseconds) , gameResults);

@@ -222,6 +222,13 @@ public class RaceTests
         Assert.Equal(250, PlayerPrefs.GetInt("track2points"));
         Assert.False(PlayerPrefs.HasKey("track2"));
         Assert.Equal("mainMenu", Application.loadedLevelName);
+
+        main = Race();
+        Meet("OnTriggerEnter", main.currentVhicle, main.start);
+        Crash(main, 10);
+        float time = main.gameTime;
+        Host.Run(5);
+        Assert.Equal(time, main.gameTime);
     }
 
     [Fact]
@@ -229,16 +236,32 @@ public class RaceTests
     {
         var main = Race();
         GameObject car = main.currentVhicle;
+        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 20);
         Meet("OnTriggerEnter", car, main.start);
         Host.Run(3);
         Assert.True(main.gameTime > 0);
         Assert.Equal(main.gameTime.ToString(), main.timeToWinText.text);
         Meet("OnTriggerEnter", car, main.finish);
         Host.Step();
+        float time = main.gameTime;
+        Host.Run(3);
+        Assert.Equal(time, main.gameTime);
         Assert.True(main.isWin);
+        Assert.False(main.isLoose);
         Assert.Equal(1, PlayerPrefs.GetInt("track1"));
         Assert.True(car.GetComponent<MotorControl>().isGameOver);
         Host.Tap(240, 160);
         Assert.Equal("choseTrack", Application.loadedLevelName);
+
+        main = Race();
+        main.timeToWin = 0.05f;
+        Meet("OnTriggerEnter", main.currentVhicle, main.start);
+        Host.Run(5);
+        Meet("OnTriggerEnter", main.currentVhicle, main.finish);
+        Host.Step();
+        Assert.True(main.isLoose);
+        Assert.False(main.isWin);
+        Assert.False(PlayerPrefs.HasKey("track1"));
+        Assert.Equal("Race results:", Engine.labels[4]);
     }
 }
