@@ -241,8 +241,8 @@ public class changeCarScript : MonoBehaviour
     }
     private void AutoResize(float screenWidth, float screenHeight)
     {
-        var svMat = new Vector3(Screen.width / screenWidth, Screen.height / screenHeight, 1f);
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, svMat);
+        var scale = new Vector3(Screen.width / screenWidth, Screen.height / screenHeight, 1f);
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
     }
 
     void Update()

@@ -63,8 +63,8 @@ public class optionsScript : MonoBehaviour {
 	}
 	
 	void AutoResize(float screenWidth, float screenHeight){ 
-		Vector3 marix_scale = new Vector3(Screen.width/screenWidth,Screen.height/screenHeight, 1); 
-		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, marix_scale); 
+		Vector3 scale = new Vector3(Screen.width/screenWidth,Screen.height/screenHeight, 1); 
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale); 
 	} 
 	
 	void OnGUI () {
