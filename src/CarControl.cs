@@ -179,9 +179,9 @@ public class CarControl : MonoBehaviour
 		{
 			if(col.contacts.Length > 0)
 			{
-				  ContactPoint cnt = col.contacts[0];
-				  contPointCoord = transform.InverseTransformPoint( cnt.point );
-				  point = cnt.point;
+				  ContactPoint contact = col.contacts[0];
+				  contPointCoord = transform.InverseTransformPoint( contact.point );
+				  point = contact.point;
 			}
 		
 			// Contacts at local height -0.5 or below do not count as crashes.

@@ -21,10 +21,10 @@ public class modesMenuScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Vector3 v1 = mainTexture.transform.position;
+		Vector3 position = mainTexture.transform.position;
 		// z -8 puts the backdrop behind other GUI elements.
-		v1.z = -8;
-		mainTexture.transform.position = v1;
+		position.z = -8;
+		mainTexture.transform.position = position;
 
 		mainTexture.pixelInset = new Rect(-Screen.width/2, -Screen.height/2, Screen.width, Screen.height);
 	}

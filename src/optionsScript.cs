@@ -33,9 +33,9 @@ public class optionsScript : MonoBehaviour {
 
 
 
-		Vector3 v1 = mainTexture.transform.position;
-		v1.z = -8;
-		mainTexture.transform.position = v1;
+		Vector3 position = mainTexture.transform.position;
+		position.z = -8;
+		mainTexture.transform.position = position;
 		
 		mainTexture.pixelInset = new Rect(-Screen.width/2, -Screen.height/2, Screen.width, Screen.height);
 
