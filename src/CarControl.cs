@@ -191,7 +191,7 @@ public class CarControl : MonoBehaviour
 				isClearStage = false;
 				// Damage is ten times impact speed, so a hit at 5 costs 50 of the starting 1000.
 				hitPoints = hitPoints - ( col.relativeVelocity.magnitude * 10);
-				GameObject inst = Instantiate (sparks, point, transform.rotation)as GameObject;
+				Instantiate (sparks, point, transform.rotation);
 			}
 		}
 		

@@ -61,8 +61,6 @@ public class changeCarScript : MonoBehaviour
     {
         carTexture.texture = cars[0];
 
-        Vector3 point = playerMoneyText.transform.position;
-        point.z -= 10;
         playerMoneyText.pixelOffset = new Vector2(Screen.width / 2.9f, Screen.height / 2.03f);
         playerMoneyText.fontSize = Screen.height / 15;
         
