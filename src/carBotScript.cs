@@ -470,8 +470,7 @@ public class carBotScript : MonoBehaviour {
 				//расчитываем текущий момент
 				engineTorque=(maxEngineTorque-minEngineTorque)*(engineRPM-xxEngineRPM)/(maxEngineRPM-xxEngineRPM)+minEngineTorque;
 				
-				// This is the same as assigning engineRPM to startRPM.
-				startRPM+=engineRPM-startRPM;
+				startRPM=engineRPM;
 				
 				isOverRPM=false;
 				

@@ -236,7 +236,6 @@ public class mainSceneScript : MonoBehaviour {
 	
 		camera.transform.position = currentVhicle.transform.position;
 		camera.GetComponent<MotorCamera>().target = currentVhicle.transform;
-		camera.transform.position = currentVhicle.transform.position;
 
 		Vector3 vYouLoose = youLoose.transform.position;
 		vYouLoose.z = 10;
